@@ -13,7 +13,7 @@ public class Way_Points : MonoBehaviour {
 	public bool isCustomStart;
 
 	// Use this for initialization
-	void start () {
+	void Start () {
 		follow = false;
 		Debug.Log ("TrainWayPointFollow starts");
 		if (isCustomStart) {
@@ -54,17 +54,14 @@ public class Way_Points : MonoBehaviour {
 		}
 	}
 	private void checkAndChangeNextNode(){
-		// A node counts as reached within 2 units. On a non-circular path, reaching the last node
-		// makes the next index run past the end.
+		// A node counts as reached within 2 units. Once the last node is reached, a circular path
+		// wraps to 0 and an open path stops following there.
 		if ((transform.position - path.nodes [currentNodeIndex].transform.position).magnitude < 2) {
 						currentNodeIndex++;
-						objectToMoveTowards = path.nodes [currentNodeIndex];
-				}
-
-		// On circular paths, reaching the second-to-last index wraps to 0, so the last node is
-		// never steered to.
-		if (path.isCircular && path.nodes.Length - 1 == currentNodeIndex) {
-						currentNodeIndex = 0;
+			if (path.nodes.Length == currentNodeIndex) {
+				follow = path.isCircular;
+				currentNodeIndex = follow ? 0 : currentNodeIndex - 1;
+			}
 						objectToMoveTowards = path.nodes [currentNodeIndex];
 			currentNodeTrasform = path.nodes[currentNodeIndex];
 				}
