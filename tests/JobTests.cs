@@ -113,10 +113,10 @@ public class JobTests {
 
 	[Fact]
 	public void J10_TheStickTurnsTheWaterTruckAndPitchesTheNozzle () {
-		var output = Run ("level 4", "arrive Fire Stop\npress Main Camera\nmove 5 0\nwait 10\nshow Water Truck\nrelease\n"
-			+ "press JoyStick\nmove 5 0\nwait 60\nshow Water Truck\nmove -5 5\nshow nozle\nrelease\nshow nozle");
+		var output = Run ("level 4", "arrive Fire Stop\npress FireButton\nmove 4 0\nwait 10\nshow Water Truck\nrelease\n"
+			+ "press JoyStick\nmove 5 0\nwait 60\nshow Water Truck\nmove -5 10\nshow nozle\nrelease\nshow nozle");
 		var shown = output.Split ('\n').Where (l => l.Contains (" at (")).Select (l => l.Split (" facing ") [1]).ToArray ();
-		// A drag that does not begin on the stick leaves the truck's heading alone.
+		// A drag begun on another button leaves the heading alone; the stick's reach is clamped to 1.
 		Assert.Equal (new[] { "(0.0, 0.0, 1.0)", "(0.5, 0.0, 0.9)", "(0.4, -0.6, 0.7)", "(0.5, 0.0, 0.9)" }, shown);
 	}
 
