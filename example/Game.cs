@@ -23,9 +23,10 @@ public static class Game {
 		for (string line; Player.running && (line = input.ReadLine ()) != null;) {
 			var words = line.Split (' ');
 			string name = string.Join (" ", words.Skip (1).Take (words [0] == "send" ? words.Length - 2 : words.Length));
-			var target = Find (name);
+			// The truck reaches only a goal that shows.
+			var target = words [0] == "arrive" ? GameObject.Find (name) : Find (name);
 			if (target == null && new[] { "press", "arrive", "send", "show" }.Contains (words [0])) {
-				Console.WriteLine ("nothing named " + name);
+				Console.WriteLine ("nothing here named " + name);
 				continue;
 			}
 			switch (words [0]) {
