@@ -7,7 +7,12 @@ using System.Linq;
 using UnityEngine;
 
 public static class Game {
-	public static void Main (string[] args) => Run (args, Console.In);
+	public static void Main (string[] args) {
+		if (args.Length == 0)
+			Console.WriteLine ("usage: menu | level [N], then android to play as on a phone");
+		else
+			Run (args, Console.In);
+	}
 
 	public static void Run (string[] args, TextReader input) {
 		Player.Load ();

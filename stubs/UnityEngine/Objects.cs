@@ -36,9 +36,11 @@ public sealed class GameObject : Object {
 	public Animation animation => GetComponent<Animation> ();
 	public static GameObject Find (string name) => Player.objects.Find (g => g.activeInHierarchy && g.name == name);
 	public static GameObject FindGameObjectWithTag (string tag) => Player.objects.Find (g => g.activeInHierarchy && g.tag == tag);
+	// Like the engine, an inactive object gets no message.
 	public void SendMessage (string methodName) {
-		foreach (var component in components.ToList ())
-			Player.Send (component, methodName);
+		if (activeInHierarchy)
+			foreach (var component in components.ToList ())
+				Player.Send (component, methodName);
 	}
 }
 
