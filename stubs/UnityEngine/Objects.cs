@@ -89,7 +89,7 @@ public class Transform : Component {
 }
 
 public class Camera : Component {
-	public static Camera main => Player.objects.Where (g => g.activeInHierarchy && g.tag == "MainCamera").Select (g => g.GetComponent<Camera> ()).FirstOrDefault (c => c != null);
+	public static Camera main => GameObject.FindGameObjectWithTag ("MainCamera")?.GetComponent<Camera> ();
 	// Orthographic: one world unit a screen unit, across the camera's view.
 	public Ray ScreenPointToRay (Vector3 position) => new Ray (transform.position + transform.rotation * new Vector3 (position.x, position.y, 0), transform.forward);
 }
