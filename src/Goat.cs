@@ -98,6 +98,12 @@ public class Goat : MonoBehaviour {
 		{
 			for (int i = 0; i < Input.touchCount; i++)
 			{
+				// The finger that began on the button stops the water wherever it lifts.
+				if (Input.GetTouch(i).fingerId == fingerId && Input.GetTouch(i).phase == TouchPhase.Ended) {
+					waterParticles.SetActive(false);
+					waterAudio.Stop();
+					fingerId = -1;
+				}
 		 		myRay = Camera.main.ScreenPointToRay(Input.GetTouch(i).position);
 	  	    	if(Physics.Raycast(myRay,out hit))
 				{
@@ -112,8 +118,6 @@ public class Goat : MonoBehaviour {
 							waterParticles.SetActive(true);
 					       	waterAudio.Play();
 				       }
-					   	// The release only stops the water if the finger is still over the button
-					   	// when it lifts.
 					   	if (Input.GetTouch(i).phase == TouchPhase.Ended) {
 							waterParticles.SetActive(false);
 							waterAudio.Stop();
@@ -129,6 +133,12 @@ public class Goat : MonoBehaviour {
 		}
         else//pc part
 		{
+			// A press that began on the button stops the water wherever it is released.
+			if(Input.GetMouseButtonUp(0))
+			{
+				waterParticles.SetActive(false);
+				waterAudio.Stop();
+			}
 			myRay = Camera.main.ScreenPointToRay(Input.mousePosition);
 		  	if(Physics.Raycast(myRay,out hit))
 			{

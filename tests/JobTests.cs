@@ -126,8 +126,8 @@ public class JobTests {
 	public void J11_TheFireButtonTurnsTheWaterOnAndOff (string args) {
 		var output = Run (args, "arrive Fire Stop\npress FireButton\nshow Water\nrelease\nshow Water\npress FireButton\nmove 20 0\nrelease\nshow Water");
 		var shown = output.Split ('\n').Where (l => l.StartsWith ("Water:")).Select (l => l.Split (' ') [1] + " " + l.Split (' ').Last ()).ToArray ();
-		// A release off the button leaves the water running.
-		Assert.Equal (new[] { "active playing", "inactive stopped", "active playing" }, shown);
+		// A release off the button stops the water too.
+		Assert.Equal (new[] { "active playing", "inactive stopped", "inactive stopped" }, shown);
 	}
 
 	[Fact]
