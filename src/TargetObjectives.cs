@@ -65,8 +65,8 @@ public class TargetObjectives : MonoBehaviour {
 				children[i].SetActive(false);
 				
 			}
-			// Always index 0. A level object with no children throws here.
-			firstObjective = children[childrenCount-childrenCount];
+			// A level object with no children throws here.
+			firstObjective = children[0];
 			firstObjective.SetActive(true);
 			if(firstObjective.name=="GasStation") {
 				objective.SetActive(true);
