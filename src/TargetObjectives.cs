@@ -163,7 +163,7 @@ public class TargetObjectives : MonoBehaviour {
 				ladderControls.SetActive(true);
 				laddertruck.SetActive(true);
 				// Held kinematic so the ladder truck stays put while the ladder is placed.
-				laddertruck.GetComponent<Rigidbody>().rigidbody.isKinematic=true;
+				laddertruck.GetComponent<Rigidbody>().isKinematic=true;
 
 			}
 			else if(childrenTransform.name=="Fire Stop") {

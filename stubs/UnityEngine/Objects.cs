@@ -49,7 +49,6 @@ public class Component : Object {
 	public override string name { get => gameObject.name; set => gameObject.name = value; }
 	public Transform transform => gameObject.transform;
 	public string tag => gameObject.tag;
-	public Rigidbody rigidbody => GetComponent<Rigidbody> ();
 	public T GetComponent<T> () where T : Component => gameObject.GetComponent<T> ();
 	// This object's own component first, then its children's, depth first.
 	public T[] GetComponentsInChildren<T> () where T : Component =>
