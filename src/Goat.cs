@@ -110,9 +110,8 @@ public class Goat : MonoBehaviour {
 					Debug.Log("Ray casted");
 		        	if(hit.collider.transform.name=="FireButton"){
 						Debug.Log("Fire Button Hit by ray");
-						Touch touch = Input.GetTouch(i);
 		           
-			    		if (touch.phase == TouchPhase.Began) {
+			    		if (Input.GetTouch(i).phase == TouchPhase.Began) {
 				            fingerId = Input.GetTouch(i).fingerId;
 							Debug.Log("touch begin, finger id"+fingerId);
 							waterParticles.SetActive(true);

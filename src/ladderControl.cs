@@ -32,8 +32,7 @@ public class ladderControl : MonoBehaviour {
 					// A finger that lifts off elsewhere leaves fingerId set.
 					if(hit.collider.transform.name=="Lifter") {
 						Debug.Log ("Lifter Button Hit by ray");
-						Touch myTouch = Input.GetTouch(i);
-						if(myTouch.phase == TouchPhase.Began)
+						if(Input.GetTouch(i).phase == TouchPhase.Began)
 						{
 							fingerId = Input.GetTouch(i).fingerId;
 							Debug.Log("touch begin, finger id"+fingerId);
