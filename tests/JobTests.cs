@@ -1,4 +1,4 @@
-// One test a job of shared/DESIGN.md, through the example's scenes and input, then the branches the
+// One test a job, through the example's scenes and input, then the branches the
 // jobs rest on. The engine's state is static, so the tests run one at a time from cleared prefs.
 using System;
 using System.IO;
@@ -30,7 +30,7 @@ public class JobTests {
 	[Theory]
 	[InlineData (false)]
 	[InlineData (true)]
-	public void J1_AdsShowAtStartUnlessRemoved (bool removed) {
+	public void AdsShowAtStartUnlessRemoved (bool removed) {
 		PlayerPrefs.SetInt (GameConstants.remove_Ads_Preference_Tag, removed ? 1 : 0);
 		var output = Run ("menu", "show Remove Ads");
 		Assert.Equal (!removed, output.Contains ("AdNetwork: load ads\nAdNetwork: show LeadBolt interstitial"));
@@ -41,13 +41,13 @@ public class JobTests {
 	[InlineData ("Play", "Application.LoadLevel: Truck Selection")]
 	[InlineData ("More Apps", "Application.OpenURL: https://example.com/more-apps")]
 	[InlineData ("Feedback", "AdNetwork: send feedback mail")]
-	public void J2_J4_MenuButtons (string button, string asked) {
+	public void MenuButtonsActOnlyWhenPressed (string button, string asked) {
 		Assert.DoesNotContain (asked, Run ("menu", "press Main Menu\nrelease"));
 		Assert.Contains (asked, Run ("menu", "press " + button));
 	}
 
 	[Fact]
-	public void J5_RemoveAdsAsksTheStoreAndOnlyAPaidPurchaseRemovesThem () {
+	public void RemoveAdsAsksTheStoreAndOnlyAPaidPurchaseRemovesThem () {
 		Assert.Contains ("StoreScript: purchase remove_ads asked; unpaid", Run ("menu", "press Remove Ads\nrelease\nwait 3"));
 		Assert.Equal (0, PlayerPrefs.GetInt (GameConstants.remove_Ads_Preference_Tag));
 		Assert.NotNull (GameObject.Find ("Remove Ads"));
@@ -63,7 +63,7 @@ public class JobTests {
 	[Theory]
 	[InlineData (false)]
 	[InlineData (true)]
-	public void J6_EscapeOpensTheExitDialog (bool removed) {
+	public void EscapeOpensTheExitDialog (bool removed) {
 		PlayerPrefs.SetInt (GameConstants.remove_Ads_Preference_Tag, removed ? 1 : 0);
 		var output = Run ("menu", "key Escape\nshow Exit Dialog\npress No\nrelease\nshow Exit Dialog\nkey Escape\npress Yes\nshow Exit Dialog");
 		Assert.Equal (removed ? 0 : 2, Count ("AdNetwork: show AdMob interstitial"));
@@ -77,7 +77,7 @@ public class JobTests {
 	[InlineData (2, "Follow The Arrow \n And Go to Destination", "RepairShop")]
 	[InlineData (3, "Repair Vehicle", "GasStation")]
 	[InlineData (4, "Go and Extinguish Fire", "LadderStop")]
-	public void J7_TheSavedLevelPicksItsFirstGoal (int level, string banner, string otherGoal) {
+	public void TheSavedLevelPicksItsFirstGoal (int level, string banner, string otherGoal) {
 		PlayerPrefs.SetInt ("Level", level);
 		var output = Run ("level", "show Objective Text\nshow Ladder\nshow " + otherGoal);
 		Assert.Contains ("text \"" + banner + "\"", output);
@@ -87,7 +87,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void J8_EachGoalRevealsTheNextAndSwitchesTheScene () {
+	public void EachGoalRevealsTheNextAndSwitchesTheScene () {
 		var output = Run ("level 4", "arrive Fire Stop\nshow Blaze\nshow Objective Text\nshow Water Truck\nshow Fire Controls\nshow Truck\nshow Traffic\n"
 			+ "arrive Blaze\nshow Objective Text\nshow Truck\nshow Water Truck\nshow Traffic\nshow Ladder\n"
 			+ "arrive LadderStop\nshow Objective Text\nshow Ladder Controls\nshow Ladder Truck\nshow Traffic");
@@ -103,7 +103,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void J9_TheLastGoalSavesProgressAndLoadsGameOverOnce () {
+	public void TheLastGoalSavesProgressAndLoadsGameOverOnce () {
 		Assert.Contains ("Application.LoadLevel: Game Over", Run ("level 2", "arrive StartingPosition\nwait 5\narrive RepairShop\nwait 5"));
 		Assert.Equal (3, PlayerPrefs.GetInt ("Level"));
 		Assert.Contains ("Level=3", File.ReadAllText ("PlayerPrefs.txt"));
@@ -112,7 +112,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void J10_TheStickTurnsTheWaterTruckAndPitchesTheNozzle () {
+	public void TheStickTurnsTheWaterTruckAndPitchesTheNozzle () {
 		var output = Run ("level 4", "arrive Fire Stop\npress FireButton\nmove 4 0\nwait 10\nshow Water Truck\nrelease\n"
 			+ "press JoyStick\nmove 5 0\nwait 60\nshow Water Truck\nmove -5 10\nshow nozle\nrelease\nshow nozle");
 		var shown = output.Split ('\n').Where (l => l.Contains (" at (")).Select (l => l.Split (" facing ") [1]).ToArray ();
@@ -123,7 +123,7 @@ public class JobTests {
 	[Theory]
 	[InlineData ("level 4")]
 	[InlineData ("level 4 android")]
-	public void J11_TheFireButtonTurnsTheWaterOnAndOff (string args) {
+	public void TheFireButtonTurnsTheWaterOnAndOff (string args) {
 		var output = Run (args, "arrive Fire Stop\npress FireButton\nshow Water\nrelease\nshow Water\npress FireButton\nmove 20 0\nrelease\nshow Water");
 		var shown = output.Split ('\n').Where (l => l.StartsWith ("Water:")).Select (l => l.Split (' ') [1] + " " + l.Split (' ').Last ()).ToArray ();
 		// A release off the button stops the water too.
@@ -131,7 +131,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void J12_WaterOnTheBlazePutsItOutAndCountsItOnce () {
+	public void WaterOnTheBlazePutsItOutAndCountsItOnce () {
 		var output = Run ("level 4", Aim + "show Hud Camera\npress FireButton\nwait 100\nshow Flames\nshow Smoke\nwait 110\nshow Flames\nshow Smoke\nshow Hud Camera");
 		Assert.Matches (@"(?s)Hud Camera: inactive.*Flames: active.*sizeGrow -0\.500.*Smoke: active.*sizeGrow -0\.505"
 			+ @".*Flames: inactive.*sizeGrow -1\.005.*Smoke: inactive.*sizeGrow -1\.005.*Hud Camera: active", output);
@@ -141,14 +141,14 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void J13_WaterShrinksTheFireParticlesOnlyWhileActive () {
+	public void WaterShrinksTheFireParticlesOnlyWhileActive () {
 		var output = Run ("level 4", "arrive Fire Stop\npress FireButton\nwait 10\nshow explosion\nrelease\nshow explosion\nwait 5\nshow explosion");
 		var shown = output.Split ('\n').Where (l => l.StartsWith ("explosion:")).Select (l => l.Split (' ').Last ()).ToArray ();
 		Assert.Equal (new[] { "-0.100", "-0.110", "-0.110" }, shown);
 	}
 
 	[Fact]
-	public void J14_TrafficFollowsItsPaths () {
+	public void TrafficFollowsItsPaths () {
 		Assert.Contains ("LION: active at (60.0, 0.0, 19.0) facing (0.0, 0.0, 1.0) animation run", Run ("level 2", "wait 200\nshow LION"));
 		Assert.Equal (2, Count ("TrainWayPointFollow starts"));
 
@@ -172,7 +172,7 @@ public class JobTests {
 	const string Ladder = "arrive Fire Stop\narrive Blaze\narrive LadderStop\n";
 
 	[Fact]
-	public void J15_OnPhonesATouchOnTheLifterBeginsAndEndsTheHold () {
+	public void OnPhonesATouchOnTheLifterBeginsAndEndsTheHold () {
 		Run ("level 4", Ladder + "press Lifter\nwait 3\nrelease");
 		Assert.Equal (0, Count ("touch begin"));
 		Run ("level 4 android", Ladder + "press Lifter\nwait 3\nrelease");
@@ -181,7 +181,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void J16_TheProgressBarShowsThenNotifiesAndHides () {
+	public void TheProgressBarShowsThenNotifiesAndHides () {
 		var output = Run ("level 4", Ladder + "send Ladder Truck showProgressBar\nshow Progress Bar\nsend Ladder Truck progressBarCompleteTrigger\nshow Progress Bar");
 		Assert.Contains ("Progress Bar: active", output);
 		Assert.Contains ("Progress Bar: inactive", output);
