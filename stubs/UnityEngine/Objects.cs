@@ -8,8 +8,7 @@ using System.Reflection;
 namespace UnityEngine;
 
 public class Object {
-	string ownName;
-	public virtual string name { get => ownName; set => ownName = value; }
+	public virtual string name { get; set; }
 	public static implicit operator bool (Object o) => o != null;
 	public override string ToString () => name;
 }
