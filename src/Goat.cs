@@ -148,11 +148,6 @@ public class Goat : MonoBehaviour {
 						waterParticles.SetActive(true);	
 				        waterAudio.Play();
 					}
-					else if(Input.GetMouseButtonUp(0) && hit.transform.name=="FireButton")
-					{
-						waterParticles.SetActive(false);
-				 		waterAudio.Stop();
-					}
 
 				}
 			}
