@@ -143,10 +143,8 @@ public enum RuntimePlatform { WindowsPlayer, IPhonePlayer, Android }
 
 public static class Application {
 	public static RuntimePlatform platform;
-	public static string loadedLevelName;
-	// The level asked for is recorded and printed; the example ends the run there.
+	// The level asked for is printed; the example ends the run there.
 	public static void LoadLevel (string name) {
-		loadedLevelName = name;
 		Console.WriteLine ("Application.LoadLevel: " + name);
 		Player.running = false;
 	}
